@@ -1,4 +1,6 @@
+using App.Clips.Xml;
 using System;
+using System.Collections.Generic;
 
 namespace App.Extents
 {
@@ -8,8 +10,23 @@ namespace App.Extents
 
 		public ExtentSelector(int _id)
 		{
-			// Only ${id} is filled in; ${ExtentRefs} remains in the template as placeholder text.
+			// Only ${id} is filled in; ToXml fills ${ExtentRefs}.
 			this.template = this.template.Replace("${id}",_id.ToString());
+		}
+
+		public string ToXml(List<VideoClip> _clips, bool _primary)
+		{
+			string refs = "<ExtentRefs />";
+			if (_clips.Count > 0)
+			{
+				refs = "<ExtentRefs>";
+				foreach (VideoClip clip in _clips)
+				{
+					refs += "\r\n        <ExtentRef id=\"" + clip.ExtentId + "\" />";
+				}
+				refs += "\r\n      </ExtentRefs>";
+			}
+			return this.template.Replace("${ExtentRefs}", refs).Replace("primaryTrack=\"true\"", "primaryTrack=\"" + (_primary ? "true" : "false") + "\"");
 		}
 
 	}

@@ -43,6 +43,14 @@ namespace App.Web
 			browser.Document.InvokeScript("test", new object[] { "called from client code" });
 		}
 
+		/// <summary>
+		/// Called by the page's button as window.external.Test.
+		/// </summary>
+		public void Test(string _message)
+		{
+			MessageBox.Show(_message);
+		}
+
 
 	}
 }

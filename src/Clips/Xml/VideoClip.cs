@@ -1,4 +1,5 @@
 using App.Media.Models;
+using System.Globalization;
 using System.Windows.Forms;
 
 namespace App.Clips.Xml
@@ -23,6 +24,11 @@ namespace App.Clips.Xml
 			this.fromTime = _from;
 			this.toTime = _to;
 			this.mediaItem = _media_item;
+		}
+
+		public string ToXml()
+		{
+			return this.clipTemplate.Replace("${id}", this.ExtentId.ToString()).Replace("${mediaItemID}", this.mediaItem.ItemNumber.ToString()).Replace("${inTime}", this.fromTime.ToString(CultureInfo.InvariantCulture)).Replace("${outTime}", this.toTime.ToString(CultureInfo.InvariantCulture));
 		}
 
 	}

@@ -1,5 +1,7 @@
 using App.Media.Rows;
+using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Windows.Forms;
 
 namespace App.Media.Lists
@@ -9,12 +11,41 @@ namespace App.Media.Lists
 		DataGridView grid;
 
 		/// <summary>
+		/// Decides which rows the grid shows; the list keeps them all.
+		/// </summary>
+		public Predicate<TrackRow> Filter = _row => true;
+
+		/// <summary>
 		/// The grid reference is copied into the field, so reassigning the caller's variable later
 		/// has no effect here.
 		/// </summary>
 		public BoundItemList(ref System.Windows.Forms.DataGridView _grid)
 		{
 			grid = _grid;
+		}
+
+		public void Refresh()
+		{
+			this.grid.DataSource = this.FindAll(this.Filter);
+		}
+
+		/// <summary>
+		/// Writes one row a line, TrackRow's values in field order, separated by tabs.
+		/// </summary>
+		public void Save(string _path)
+		{
+			File.WriteAllLines(_path, this.ConvertAll(_row => string.Join("\t", _row.IsSelected, _row.Name, _row.StartTime, _row.EndTime, _row.Comment)));
+		}
+
+		public void Load(string _path)
+		{
+			this.Clear();
+			foreach (string line in File.ReadAllLines(_path))
+			{
+				string[] values = line.Split('\t');
+				this.Add(new TrackRow { IsSelected = bool.Parse(values[0]), Name = values[1], StartTime = values[2], EndTime = values[3], Comment = values[4] });
+			}
+			this.Refresh();
 		}
 	}
 }

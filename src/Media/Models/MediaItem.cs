@@ -1,3 +1,5 @@
+using System.Globalization;
+
 namespace App.Media.Models
 {
 	public class MediaItem
@@ -22,6 +24,19 @@ namespace App.Media.Models
 			this.height = _height;
 			this.FilePath = _path;
 			this.duration = _duration;
+		}
+
+		/// <summary>
+		/// True when the picture is wider than 4:3.
+		/// </summary>
+		public bool IsWide
+		{
+			get { return this.width * 3 > this.height * 4; }
+		}
+
+		public string ToXml()
+		{
+			return this.itemTemplate.Replace("${id}", this.ItemNumber.ToString()).Replace("${path}", this.FilePath).Replace("${width}", this.width.ToString()).Replace("${height}", this.height.ToString()).Replace("${duration}", this.duration.ToString(CultureInfo.InvariantCulture));
 		}
 
 	}

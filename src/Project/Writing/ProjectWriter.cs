@@ -1,4 +1,5 @@
 using App.Clips.Xml;
+using App.Extents;
 using App.Media.Models;
 using System.Collections.Generic;
 using System.Text;
@@ -85,9 +86,41 @@ namespace App.Project.Writing
 			}
 			// Matches the utf-8 declared in the header.
 			Encoding enc = System.Text.Encoding.GetEncoding("UTF-8");
-			// The writer is left open here; nothing in this class closes or flushes it.
+			// The writer stays open until Write closes it.
 			this.writer = new StreamWriter(_path, true, enc);
 			this.writer.Write(header+"\n");
+		}
+
+		/// <summary>
+		/// Writes the media items, the clips and the extent selectors of Main, SoundTrack,
+		/// Narration and Text (ids 1 to 4, so the clips take 5 on), the settings and the footer,
+		/// then closes the file.
+		/// </summary>
+		public void Write()
+		{
+			List<ExtentSelector> selectors = new List<ExtentSelector>();
+			for (int i = 0; i < 4; i++)
+			{
+				selectors.Add(new ExtentSelector(nextId++));
+			}
+			this.writer.Write("  <MediaItems>");
+			foreach (MediaItem item in this.MediaItems)
+			{
+				this.writer.Write("\r\n    " + item.ToXml());
+			}
+			this.writer.Write("\r\n  </MediaItems>\r\n  <Extents>");
+			foreach (VideoClip clip in this.Clips)
+			{
+				clip.ExtentId = nextId++;
+				this.writer.Write(clip.ToXml());
+			}
+			this.writer.Write(selectors[0].ToXml(this.Clips, true));
+			for (int i = 1; i < 4; i++)
+			{
+				this.writer.Write(selectors[i].ToXml(new List<VideoClip>(), false));
+			}
+			this.writer.Write("  </Extents>" + (this.MediaItems[0].IsWide ? wideSettings : standardSettings) + footer);
+			this.writer.Close();
 		}
 
 	}

@@ -1,0 +1,16 @@
+using App.Forms;
+using System;
+using System.Windows.Forms;
+
+namespace App
+{
+	static class Program
+	{
+		[STAThread]
+		static void Main()
+		{
+			Application.EnableVisualStyles();
+			Application.Run(new MainForm(Application.StartupPath));
+		}
+	}
+}
