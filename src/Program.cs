@@ -9,7 +9,6 @@ namespace App
 		[STAThread]
 		static void Main()
 		{
-			Application.EnableVisualStyles();
 			Application.Run(new MainForm(Application.StartupPath));
 		}
 	}

@@ -1,9 +1,6 @@
-// Stand-in for the Windows Media Player ActiveX control (WMPLib, AxWMPLib), which cannot run here:
-// it decodes nothing and paints a plain panel. It reads a file's duration and size through ffprobe
-// and moves the position with the clock, with only the members that the program calls.
+// Stand-in for the Windows Media Player control: a plain panel that reads a video through ffprobe.
 using System;
 using System.Diagnostics;
-using System.Drawing;
 using System.Globalization;
 using System.Windows.Forms;
 
@@ -11,8 +8,7 @@ namespace WMPLib
 {
 	public enum WMPPlayState
 	{
-		wmppsUndefined,
-		wmppsStopped,
+		wmppsStopped = 1,
 		wmppsPaused,
 		wmppsPlaying
 	}
@@ -32,27 +28,21 @@ namespace AxWMPLib
 {
 	public class AxWindowsMediaPlayer : Panel, WMPLib.IWMPControls
 	{
-		private string url;
 		private double position;
-		private DateTime since = DateTime.Now;
+		private DateTime since;
 		private double rate;
 		private bool loop;
-		public Media currentMedia;
 		public WMPLib.WMPPlayState playState;
-
-		public class Media
-		{
-			public double duration;
-			public int imageSourceWidth;
-			public int imageSourceHeight;
-		}
-
-		public AxWindowsMediaPlayer()
-		{
-			this.BackColor = Color.Black;
-		}
+		public double duration;
+		public int imageSourceWidth;
+		public int imageSourceHeight;
 
 		public WMPLib.IWMPControls Ctlcontrols
+		{
+			get { return this; }
+		}
+
+		public AxWindowsMediaPlayer currentMedia
 		{
 			get { return this; }
 		}
@@ -64,30 +54,13 @@ namespace AxWMPLib
 
 		public string URL
 		{
-			get { return this.url; }
 			set
 			{
-				this.url = value;
-				this.currentMedia = new Media();
-				ProcessStartInfo start = new ProcessStartInfo("ffprobe", "-v error -select_streams v:0 -show_entries stream=width,height:format=duration -of default=nw=1 \"" + value + "\"");
-				start.UseShellExecute = false;
-				start.RedirectStandardOutput = true;
-				foreach (string line in Process.Start(start).StandardOutput.ReadToEnd().Split('\n'))
-				{
-					string[] pair = line.Split('=');
-					if (pair[0] == "width")
-					{
-						int.TryParse(pair[1], out this.currentMedia.imageSourceWidth);
-					}
-					else if (pair[0] == "height")
-					{
-						int.TryParse(pair[1], out this.currentMedia.imageSourceHeight);
-					}
-					else if (pair[0] == "duration")
-					{
-						double.TryParse(pair[1], NumberStyles.Float, CultureInfo.InvariantCulture, out this.currentMedia.duration);
-					}
-				}
+				string arguments = "-v error -select_streams v:0 -show_entries stream=width,height:format=duration -of csv=p=0 \"" + value + "\"";
+				string[] values = Process.Start(new ProcessStartInfo("ffprobe", arguments) { UseShellExecute = false, RedirectStandardOutput = true }).StandardOutput.ReadToEnd().Split(',', '\n');
+				this.imageSourceWidth = int.Parse(values[0]);
+				this.imageSourceHeight = int.Parse(values[1]);
+				this.duration = double.Parse(values[2], CultureInfo.InvariantCulture);
 				this.stop();
 				this.play();
 			}
@@ -97,13 +70,12 @@ namespace AxWMPLib
 		{
 			get
 			{
-				double duration = this.currentMedia == null ? 0 : this.currentMedia.duration;
 				double now = this.position + this.rate * (DateTime.Now - this.since).TotalSeconds;
-				if (this.loop && duration > 0)
+				if (this.loop)
 				{
-					now %= duration;
+					now %= this.duration;
 				}
-				return Math.Max(0, Math.Min(now, duration));
+				return Math.Max(0, Math.Min(now, this.duration));
 			}
 			set
 			{
@@ -114,10 +86,7 @@ namespace AxWMPLib
 
 		public void setMode(string _mode, bool _on)
 		{
-			if (_mode == "loop")
-			{
-				this.loop = _on;
-			}
+			this.loop = _on;
 		}
 
 		public void play()

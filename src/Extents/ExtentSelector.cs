@@ -14,7 +14,7 @@ namespace App.Extents
 			this.template = this.template.Replace("${id}",_id.ToString());
 		}
 
-		public string ToXml(List<VideoClip> _clips, bool _primary)
+		public string ToXml(List<VideoClip> _clips)
 		{
 			string refs = "<ExtentRefs />";
 			if (_clips.Count > 0)
@@ -26,7 +26,7 @@ namespace App.Extents
 				}
 				refs += "\r\n      </ExtentRefs>";
 			}
-			return this.template.Replace("${ExtentRefs}", refs).Replace("primaryTrack=\"true\"", "primaryTrack=\"" + (_primary ? "true" : "false") + "\"");
+			return this.template.Replace("${ExtentRefs}", refs).Replace("primaryTrack=\"true\"", "primaryTrack=\"" + (_clips.Count > 0 ? "true" : "false") + "\"");
 		}
 
 	}

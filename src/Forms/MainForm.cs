@@ -99,7 +99,6 @@ namespace App.Forms
 			this.MinimumSize = new Size(tagButtonPanel.Width + sidePanel.Width + 25, this.Height - ClientSize.Height + menuStrip.Height + mediaPlayer.MinimumSize.Height + controlPanel.Height + tagButtonPanel.Height + 40 + layoutUnit * 7 / 2);
 			this.Text = appTitle;
 			this.startupPath = startupPath;
-			this.markerPath = Path.Combine(startupPath, MarkerItemsFileName);
 			this.tagList = new BoundItemList(ref this.tagGrid);
 			this.clipList = new BoundItemList(ref this.clipGrid);
 			this.tagButtons = new List<Button>();
@@ -108,7 +107,7 @@ namespace App.Forms
 				this.tagButtons.Add(this.CreateTagButton(tag));
 			}
 			this.tagButtonArray = this.tagButtons.ToArray();
-			this.LoadCustomButtons();
+			this.LoadCustomButtons(Path.Combine(startupPath, MarkerItemsFileName));
 			this.UpdatePositionDisplay();
 		}
 
@@ -146,9 +145,6 @@ namespace App.Forms
 			}
 		}
 
-		/// <summary>
-		/// Formats seconds as hh:mm:ss.
-		/// </summary>
 		public static string FormatTime(double _seconds)
 		{
 			return TimeSpan.FromSeconds(_seconds).ToString(@"hh\:mm\:ss");
@@ -159,12 +155,10 @@ namespace App.Forms
 			System.Threading.Thread.Sleep(500);
 		}
 
-		private Button CreateButton(Control _parent, string _text, int _x, int _y, int _width, EventHandler _click)
+		private Button CreateButton(Control _parent, string _text, EventHandler _click)
 		{
 			Button button = new Button();
 			button.Text = _text;
-			button.Location = new Point(_x, _y);
-			button.Size = new Size(_width, 25);
 			button.Click += _click;
 			_parent.Controls.Add(button);
 			return button;
@@ -173,14 +167,14 @@ namespace App.Forms
 		private Button CreateTagButton(string _text)
 		{
 			this.tagComboBox.Items.Add(_text);
-			return this.CreateButton(this.tagButtonPanel, _text, 0, 0, this.layoutUnit * 7, this.TagButton_Click);
+			Button button = this.CreateButton(this.tagButtonPanel, _text, this.TagButton_Click);
+			button.Width = this.layoutUnit * 7;
+			return button;
 		}
 
-		/// <summary>
-		/// Replaces the custom buttons with one for each line of the marker items file.
-		/// </summary>
-		private void LoadCustomButtons()
+		private void LoadCustomButtons(string _path)
 		{
+			this.markerPath = _path;
 			foreach (Button button in this.customButtons ?? new List<Button>())
 			{
 				this.tagComboBox.Items.Remove(button.Text);
@@ -197,12 +191,14 @@ namespace App.Forms
 			this.customButtonArray = this.customButtons.ToArray();
 		}
 
-		private string AskPath(FileDialog _dialog, string _filter)
+		private void AskPath(FileDialog _dialog, Action<string> _action)
 		{
 			using (_dialog)
 			{
-				_dialog.Filter = _filter;
-				return _dialog.ShowDialog(this) == DialogResult.OK ? _dialog.FileName : null;
+				if (_dialog.ShowDialog(this) == DialogResult.OK)
+				{
+					_action(_dialog.FileName);
+				}
 			}
 		}
 
@@ -225,30 +221,13 @@ namespace App.Forms
 
 		private void OpenButton_Click(object _sender, EventArgs _e)
 		{
-			OpenFileDialog dialog = new OpenFileDialog();
-			dialog.InitialDirectory = this.mediaPath;
-			string path = this.AskPath(dialog, "Video|*.mp4;*.wmv;*.avi;*.mpg;*.mov;*.mkv|All|*.*");
-			if (path != null)
-			{
-				this.mediaPath = Path.GetDirectoryName(path);
-				this.OpenVideo(path);
-			}
+			this.AskPath(new OpenFileDialog { InitialDirectory = this.mediaPath }, this.OpenVideo);
 		}
 
-		private void FileListBox_SelectedIndexChanged(object _sender, EventArgs _e)
-		{
-			if (this.fileListBox.SelectedItem != null)
-			{
-				this.OpenVideo((string)this.fileListBox.SelectedItem);
-			}
-		}
-
-		/// <summary>
-		/// Plays the video and reads its tags from the data file beside it, when there is one.
-		/// </summary>
 		internal void OpenVideo(string _path)
 		{
 			this.AskToSave();
+			this.mediaPath = Path.GetDirectoryName(_path);
 			this.mediaPlayer.URL = _path;
 			this.playerControls = this.mediaPlayer.Ctlcontrols;
 			this.currentMediaItem = new MediaItem(_path, this.mediaPlayer.currentMedia.imageSourceWidth, this.mediaPlayer.currentMedia.imageSourceHeight, this.mediaPlayer.currentMedia.duration);
@@ -262,8 +241,8 @@ namespace App.Forms
 			{
 				this.tagList.Load(this.dataFilePath);
 			}
-			this.tagList.Refresh();
 			this.clipList.Clear();
+			this.tagList.Refresh();
 			this.clipList.Refresh();
 			this.dataChanged = false;
 			this.statusLabel.Text = "Playing " + _path;
@@ -273,37 +252,12 @@ namespace App.Forms
 		{
 			if (this.mediaPlayer.playState == WMPLib.WMPPlayState.wmppsPlaying)
 			{
-				this.playerControls?.pause();
+				this.playerControls.pause();
 			}
 			else
 			{
 				this.playerControls?.play();
 			}
-		}
-
-		private void StopButton_Click(object _sender, EventArgs _e)
-		{
-			this.playerControls?.stop();
-		}
-
-		private void RewindButton_Click(object _sender, EventArgs _e)
-		{
-			this.playerControls?.fastReverse();
-		}
-
-		private void ForwardButton_Click(object _sender, EventArgs _e)
-		{
-			this.playerControls?.fastForward();
-		}
-
-		private void LoopCheckBox_CheckedChanged(object _sender, EventArgs _e)
-		{
-			this.mediaPlayer.settings.setMode("loop", this.loopCheckBox.Checked);
-		}
-
-		private void ExitMenuItem_Click(object _sender, EventArgs _e)
-		{
-			this.Close();
 		}
 
 		private void MainForm_FormClosing(object _sender, FormClosingEventArgs _e)
@@ -312,42 +266,21 @@ namespace App.Forms
 			this.isRunning = false;
 		}
 
-		/// <summary>
-		/// Adds a row that starts the offset before the position, but not before 0, and ends at it.
-		/// </summary>
 		private void TagButton_Click(object _sender, EventArgs _e)
 		{
-			if (!this.IsVideoOpen())
+			if (this.IsVideoOpen())
 			{
-				return;
-			}
-			double position = this.playerControls.currentPosition;
-			string name = ((Button)_sender).Text;
-			this.tagList.Add(new TrackRow { Name = name, StartTime = FormatTime(Math.Max(0, position - (double)this.offsetUpDown.Value)), EndTime = FormatTime(position) });
-			this.tagList.Refresh();
-			this.dataChanged = true;
-			this.statusLabel.Text = "Tagged " + name + " at " + FormatTime(position);
-		}
-
-		private void SettingsMenuItem_Click(object _sender, EventArgs _e)
-		{
-			string path = this.AskPath(new OpenFileDialog(), "Marker items|*.txt|All|*.*");
-			if (path != null)
-			{
-				this.markerPath = path;
-				this.LoadCustomButtons();
-				this.statusLabel.Text = "Marker items from " + path;
+				double position = this.playerControls.currentPosition;
+				this.tagList.Add(new TrackRow { Name = ((Button)_sender).Text, StartTime = FormatTime(Math.Max(0, position - (double)this.offsetUpDown.Value)), EndTime = FormatTime(position) });
+				this.tagList.Refresh();
+				this.dataChanged = true;
+				this.statusLabel.Text = "Tagged at " + FormatTime(position);
 			}
 		}
 
 		private TrackRow CurrentTag()
 		{
 			return this.tagGrid.CurrentRow?.DataBoundItem as TrackRow;
-		}
-
-		private void TagGrid_CurrentCellChanged(object _sender, EventArgs _e)
-		{
-			this.commentTextBox.Text = this.CurrentTag()?.Comment ?? "";
 		}
 
 		private void CommentTextBox_TextChanged(object _sender, EventArgs _e)
@@ -362,9 +295,7 @@ namespace App.Forms
 
 		private void FilterTags(object _sender, EventArgs _e)
 		{
-			string name = this.tagComboBox.Text;
-			bool filter = this.filterCheckBox.Checked;
-			this.tagList.Filter = _row => !filter || _row.Name == name;
+			this.tagList.Filter = _row => !this.filterCheckBox.Checked || _row.Name == this.tagComboBox.Text;
 			this.tagList.Refresh();
 		}
 
@@ -396,31 +327,19 @@ namespace App.Forms
 			}
 		}
 
-		private void UpButton_Click(object _sender, EventArgs _e)
+		private void MoveButton_Click(object _sender, EventArgs _e)
 		{
-			this.MoveClip(-1);
-		}
-
-		private void DownButton_Click(object _sender, EventArgs _e)
-		{
-			this.MoveClip(1);
-		}
-
-		/// <summary>
-		/// Moves the current clip by _step places and keeps it current; nothing moves past an end.
-		/// </summary>
-		private void MoveClip(int _step)
-		{
-			int index = this.clipGrid.CurrentRow == null ? -1 : this.clipGrid.CurrentRow.Index;
-			if (index < 0 || index + _step < 0 || index + _step >= this.clipList.Count)
+			int index = this.clipGrid.CurrentRow?.Index ?? -1;
+			int target = _sender == this.upButton ? index - 1 : index + 1;
+			if (index < 0 || target < 0 || target >= this.clipList.Count)
 			{
 				return;
 			}
 			TrackRow row = this.clipList[index];
 			this.clipList.RemoveAt(index);
-			this.clipList.Insert(index + _step, row);
+			this.clipList.Insert(target, row);
 			this.clipList.Refresh();
-			this.clipGrid.CurrentCell = this.clipGrid.Rows[index + _step].Cells[1];
+			this.clipGrid.CurrentCell = this.clipGrid.Rows[target].Cells[1];
 		}
 
 		private void ClipGrid_CellFormatting(object _sender, DataGridViewCellFormattingEventArgs _e)
@@ -433,38 +352,11 @@ namespace App.Forms
 			}
 		}
 
-		private void SaveAsMenuItem_Click(object _sender, EventArgs _e)
-		{
-			string path = this.AskPath(new SaveFileDialog(), "Clip list|*.tsv");
-			if (path != null)
-			{
-				this.clipList.Save(path);
-				this.statusLabel.Text = "Saved " + path;
-			}
-		}
-
-		private void LoadMenuItem_Click(object _sender, EventArgs _e)
-		{
-			string path = this.AskPath(new OpenFileDialog(), "Clip list|*.tsv");
-			if (path != null)
-			{
-				this.clipList.Load(path);
-				this.statusLabel.Text = "Loaded " + path;
-			}
-		}
-
 		private void ExportButton_Click(object _sender, EventArgs _e)
 		{
-			string path = this.AskPath(new SaveFileDialog(), "Movie Maker project|*.wlmp");
-			if (path != null)
-			{
-				this.ExportProject(path);
-			}
+			this.AskPath(new SaveFileDialog { Filter = "Movie Maker project|*.wlmp" }, this.ExportProject);
 		}
 
-		/// <summary>
-		/// Writes the open video and the checked clips, in the grid's order, as a Movie Maker project.
-		/// </summary>
 		internal void ExportProject(string _path)
 		{
 			List<TrackRow> rows = this.clipList.FindAll(_row => _row.IsSelected);
@@ -486,11 +378,6 @@ namespace App.Forms
 			}
 			writer.Write();
 			this.statusLabel.Text = "Exported to " + _path;
-		}
-
-		private void HowToUseMenuItem_Click(object _sender, EventArgs _e)
-		{
-			MessageBox.Show(this, File.ReadAllText(Path.Combine(this.startupPath, this.howToUseFileName)), this.appTitle);
 		}
 
 	}

@@ -9,10 +9,6 @@ namespace App.Media.Lists
 	public class BoundItemList: List<TrackRow>
 	{
 		DataGridView grid;
-
-		/// <summary>
-		/// Decides which rows the grid shows; the list keeps them all.
-		/// </summary>
 		public Predicate<TrackRow> Filter = _row => true;
 
 		/// <summary>
@@ -29,9 +25,6 @@ namespace App.Media.Lists
 			this.grid.DataSource = this.FindAll(this.Filter);
 		}
 
-		/// <summary>
-		/// Writes one row a line, TrackRow's values in field order, separated by tabs.
-		/// </summary>
 		public void Save(string _path)
 		{
 			File.WriteAllLines(_path, this.ConvertAll(_row => string.Join("\t", _row.IsSelected, _row.Name, _row.StartTime, _row.EndTime, _row.Comment)));

@@ -26,9 +26,6 @@ namespace App.Media.Models
 			this.duration = _duration;
 		}
 
-		/// <summary>
-		/// True when the picture is wider than 4:3.
-		/// </summary>
 		public bool IsWide
 		{
 			get { return this.width * 3 > this.height * 4; }

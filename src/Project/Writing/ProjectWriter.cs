@@ -92,17 +92,12 @@ namespace App.Project.Writing
 		}
 
 		/// <summary>
-		/// Writes the media items, the clips and the extent selectors of Main, SoundTrack,
-		/// Narration and Text (ids 1 to 4, so the clips take 5 on), the settings and the footer,
-		/// then closes the file.
+		/// Main, SoundTrack, Narration and Text take the ids 1 to 4, so the clips take 5 on.
 		/// </summary>
 		public void Write()
 		{
-			List<ExtentSelector> selectors = new List<ExtentSelector>();
-			for (int i = 0; i < 4; i++)
-			{
-				selectors.Add(new ExtentSelector(nextId++));
-			}
+			int mainId = nextId;
+			nextId += 4;
 			this.writer.Write("  <MediaItems>");
 			foreach (MediaItem item in this.MediaItems)
 			{
@@ -114,10 +109,9 @@ namespace App.Project.Writing
 				clip.ExtentId = nextId++;
 				this.writer.Write(clip.ToXml());
 			}
-			this.writer.Write(selectors[0].ToXml(this.Clips, true));
-			for (int i = 1; i < 4; i++)
+			for (int id = mainId; id < mainId + 4; id++)
 			{
-				this.writer.Write(selectors[i].ToXml(new List<VideoClip>(), false));
+				this.writer.Write(new ExtentSelector(id).ToXml(id == mainId ? this.Clips : new List<VideoClip>()));
 			}
 			this.writer.Write("  </Extents>" + (this.MediaItems[0].IsWide ? wideSettings : standardSettings) + footer);
 			this.writer.Close();
