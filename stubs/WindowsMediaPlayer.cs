@@ -8,7 +8,7 @@ namespace WMPLib
 {
 	public enum WMPPlayState
 	{
-		wmppsStopped = 1,
+		wmppsStopped,
 		wmppsPaused,
 		wmppsPlaying
 	}

@@ -146,7 +146,7 @@ namespace App.Tests
 		}
 
 		[Fact]
-		public void ExportOfAStandardVideoUsesItsBlockAndNeedsACheckedClip()
+		public void StandardExportNeedsACheckedClip()
 		{
 			Open("160x120");
 			GatherClips();

@@ -57,11 +57,10 @@ namespace App.Forms
 
 			this.tagButtonPanel = new FlowLayoutPanel();
 			this.tagButtonPanel.Dock = DockStyle.Bottom;
-			this.tagButtonPanel.Height = 130;
 
 			this.sidePanel = new FlowLayoutPanel();
 			this.sidePanel.Dock = DockStyle.Right;
-			this.sidePanel.Width = 320;
+			this.sidePanel.Width = 330;
 			this.tagComboBox = new ComboBox();
 			this.tagComboBox.SelectedIndexChanged += this.FilterTags;
 			this.filterCheckBox = new CheckBox();
@@ -82,13 +81,14 @@ namespace App.Forms
 			this.tagGrid = new DataGridView();
 			this.tagGrid.AutoGenerateColumns = false;
 			this.tagGrid.Columns.AddRange(new DataGridViewColumn[] { this.tagSelectColumn, this.tagNameColumn, this.tagStartColumn, this.tagEndColumn });
-			this.tagGrid.Size = new Size(310, 200);
+			this.tagGrid.Size = new Size(320, 180);
+			this.tagGrid.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill;
 			this.tagGrid.CurrentCellChanged += (_sender, _e) => this.commentTextBox.Text = this.CurrentTag()?.Comment ?? "";
 			this.commentTextBox = new TextBox();
-			this.commentTextBox.Width = 310;
+			this.commentTextBox.Width = 320;
 			this.commentTextBox.TextChanged += this.CommentTextBox_TextChanged;
 			this.fileListBox = new ListBox();
-			this.fileListBox.Size = new Size(310, 60);
+			this.fileListBox.Size = new Size(320, 60);
 			this.fileListBox.SelectedIndexChanged += (_sender, _e) => this.OpenVideo((string)this.fileListBox.SelectedItem);
 			this.sidePanel.Controls.AddRange(new Control[] { this.tagComboBox, this.filterCheckBox, this.tagGrid, this.commentTextBox, this.fileListBox });
 			this.addButton = this.CreateButton(this.sidePanel, "Add", this.AddButton_Click);
@@ -106,13 +106,13 @@ namespace App.Forms
 			this.clipGrid = new DataGridView();
 			this.clipGrid.AutoGenerateColumns = false;
 			this.clipGrid.Columns.AddRange(new DataGridViewColumn[] { this.clipSelectColumn, this.clipNameColumn, this.clipTimeColumn });
-			this.clipGrid.Size = new Size(310, 170);
+			this.clipGrid.Size = new Size(320, 150);
+			this.clipGrid.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill;
 			this.clipGrid.CellFormatting += this.ClipGrid_CellFormatting;
 			this.sidePanel.Controls.Add(this.clipGrid);
 			this.exportButton = this.CreateButton(this.sidePanel, "Export", this.ExportButton_Click);
 
-			// Docking runs from the last control added, so the menu spans the top and the side
-			// panel the full height below it.
+			// Docking runs from the last control added: the menu, then the full-height side panel.
 			this.Controls.AddRange(new Control[] { this.mediaPlayer, this.controlPanel, this.tagButtonPanel, this.sidePanel, this.menuStrip });
 			this.ClientSize = new Size(1000, 600);
 			this.FormClosing += this.MainForm_FormClosing;

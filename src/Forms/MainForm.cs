@@ -101,6 +101,8 @@ namespace App.Forms
 			this.startupPath = startupPath;
 			this.tagList = new BoundItemList(ref this.tagGrid);
 			this.clipList = new BoundItemList(ref this.clipGrid);
+			this.tagList.Refresh();
+			this.clipList.Refresh();
 			this.tagButtons = new List<Button>();
 			foreach (string tag in this.defaultTags)
 			{
