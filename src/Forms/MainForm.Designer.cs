@@ -103,6 +103,7 @@ namespace App.Forms
 			this.clipNameColumn.DataPropertyName = "Name";
 			this.clipTimeColumn = new DataGridViewTextBoxColumn();
 			this.clipTimeColumn.HeaderText = "Time";
+			this.clipTimeColumn.FillWeight = 200;
 			this.clipGrid = new DataGridView();
 			this.clipGrid.AutoGenerateColumns = false;
 			this.clipGrid.Columns.AddRange(new DataGridViewColumn[] { this.clipSelectColumn, this.clipNameColumn, this.clipTimeColumn });
