@@ -128,9 +128,9 @@ namespace App.Forms
 		/// </summary>
 		private async void UpdatePositionDisplay()
 		{
-			try
+			while (isRunning)
 			{
-				while (isRunning)
+				try
 				{
 					await Task.Run(new Action(WaitForNextUpdate));
 					// There is no display update while no player controls are set.
@@ -139,11 +139,11 @@ namespace App.Forms
 						timeLabel.Text = FormatTime(playerControls.currentPosition) + "/" + FormatTime(mediaPlayer.currentMedia.duration);
 					}
 				}
-			}
-			catch (Exception ex)
-			{
-				// Any exception ends the loop for good; only its message goes to the console.
-				Console.WriteLine(ex.Message);
+				catch (Exception ex)
+				{
+					// An exception skips this update; only its message goes to the console.
+					Console.WriteLine(ex.Message);
+				}
 			}
 		}
 

@@ -11,7 +11,7 @@ namespace App.Web
 	/// </summary>
 	[ComVisible(true)]
 	[PermissionSet(SecurityAction.Demand, Name = "FullTrust")]
-	class YouTubePlayerHost
+	public class YouTubePlayerHost
 	{
 		WebBrowser browser;
 
@@ -38,9 +38,9 @@ namespace App.Web
 			int height = 180;
 			string playerFrame = "<iframe id=\"myytplayer\" width=\"" + width + "\" height=\"" + height + "\" src=\"https://www.youtube.com/v/o0kc1Xe6ltQ?enablejsapi=1&version=3&playerapiid=myytplayer&color=white&controls=1\" frameborder=\"0\" allowfullscreen></iframe>";
 			string script = "\r\n<script>\r\n    function onYouTubePlayerReady(playerId) {\r\n      alert('TEST');\r\n      ytplayer = document.getElementById(\"myytplayer\");\r\n    }\r\nfunction test(message) { alert(message); }\r\nfunction play() {\r\n  //alert('TEST');\r\n  if (ytplayer) {\r\n    ytplayer.playVideo();\r\n  }\r\n}\r\n</script>\r\n";
+			this.browser.DocumentCompleted += (_sender, _e) => this.browser.Document.InvokeScript("test", new object[] { "called from client code" });
 			this.browser.DocumentText = "<html><head>"+ script + " </head><body>" + playerFrame + "\r\n<div id=\"ytplayer\"></div>\r\n<button onclick=\"window.external.Test('called from script code')\">\r\n            call client code from script code</button>\r\n" 
 				+ "</body></html>";
-			browser.Document.InvokeScript("test", new object[] { "called from client code" });
 		}
 
 		/// <summary>
