@@ -1,5 +1,4 @@
 using App.Clips.Xml;
-using System;
 using System.Collections.Generic;
 
 namespace App.Extents

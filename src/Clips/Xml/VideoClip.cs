@@ -1,6 +1,5 @@
 using App.Media.Models;
 using System.Globalization;
-using System.Windows.Forms;
 
 namespace App.Clips.Xml
 {
