@@ -15,7 +15,7 @@ namespace App.Media.Lists
 		/// The grid reference is copied into the field, so reassigning the caller's variable later
 		/// has no effect here.
 		/// </summary>
-		public BoundItemList(ref System.Windows.Forms.DataGridView _grid)
+		public BoundItemList(ref DataGridView _grid)
 		{
 			grid = _grid;
 		}

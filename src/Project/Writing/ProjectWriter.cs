@@ -10,7 +10,7 @@ namespace App.Project.Writing
 	class ProjectWriter
 	{
 
-		System.IO.StreamWriter writer;
+		StreamWriter writer;
 		int nextId = 1;
 
 		public List<MediaItem> MediaItems = new List<MediaItem>();
@@ -80,14 +80,13 @@ namespace App.Project.Writing
 		{
 			// The writer opens in append mode, so an old file must be removed first or the new XML
 			// would follow its content.
-			if (System.IO.File.Exists(_path))
+			if (File.Exists(_path))
 			{
-				System.IO.File.Delete(_path);
+				File.Delete(_path);
 			}
-			// Matches the utf-8 declared in the header.
-			Encoding enc = System.Text.Encoding.GetEncoding("UTF-8");
-			// The writer stays open until Write closes it.
-			this.writer = new StreamWriter(_path, true, enc);
+			// The encoding matches the utf-8 declared in the header; the writer stays open until
+			// Write closes it.
+			this.writer = new StreamWriter(_path, true, Encoding.GetEncoding("UTF-8"));
 			this.writer.Write(header+"\n");
 		}
 
