@@ -2,7 +2,7 @@ using System.ComponentModel;
 
 namespace App.Media.Rows
 {
-	public  class TrackRow: INotifyPropertyChanged
+	public class TrackRow: INotifyPropertyChanged
 	{
 		private bool isSelected;
 		private string name;
